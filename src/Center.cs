@@ -1022,7 +1022,7 @@ namespace 本地静态网站图片调整
             string re = readAll;
             Dictionary<int, string> 链接字典 = 获取内容Url索引字典(re, 检验文件格式(文件信息.FullName) == 文件格式.静态网页);
             int n = 0;
-            foreach (int item in 链接字典.Keys)
+            foreach (int item in 链接字典.Keys.OrderBy(k => k))
             {
                 string f = 链接字典[item].Trim().ToLower();
                 if (替换字典.Keys.Contains(f))
