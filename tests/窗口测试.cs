@@ -64,7 +64,7 @@ namespace 本地静态网站图片调整.Tests
             var 回收站 = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".local/share/Trash/files");
             var 名称 = "回收" + Guid.NewGuid().ToString("N");
             var 文件 = 测试辅助.写入(Center.文件备份目录, 名称 + ".html", "x");
-            var 另一文件 = 测试辅助.写入(Center.文件备份目录, 名称 + ".css", "x");
+            测试辅助.写入(Center.文件备份目录, 名称 + ".css", "x");
 
             Assert.Equal(0, Center.删除文件到回收站(文件));
             Assert.False(File.Exists(文件));
