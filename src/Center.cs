@@ -285,9 +285,8 @@ namespace 本地静态网站图片调整
         public static void 序列化对象为XML文件(object 对象, string 路径)
         {
             XmlSerializer ser = new XmlSerializer(对象.GetType());
-            Stream fs = new FileStream(路径, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-            ser.Serialize(fs, 对象);
-            fs.Close();
+            using (Stream fs = new FileStream(路径, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+                ser.Serialize(fs, 对象);
         }
 
         /// <summary>
@@ -299,13 +298,13 @@ namespace 本地静态网站图片调整
         static 类型 反序列化对象自XML文件<类型>(string 路径)
         {
             XmlSerializer ser = new XmlSerializer(typeof(类型));
-            Stream fs = new FileStream(路径, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            XmlTextReader textReader = new XmlTextReader(fs);
-            textReader.Normalization = false;//对XmlTextReader整体进行属性赋值
-            textReader.XmlResolver = null;
-            类型 xmlData = (类型)ser.Deserialize(textReader);
-            fs.Close();
-            return xmlData;
+            using (Stream fs = new FileStream(路径, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (XmlTextReader textReader = new XmlTextReader(fs))
+            {
+                textReader.Normalization = false;//对XmlTextReader整体进行属性赋值
+                textReader.XmlResolver = null;
+                return (类型)ser.Deserialize(textReader);
+            }
         }
 
         /// <summary>
@@ -373,14 +372,15 @@ namespace 本地静态网站图片调整
                     default: continue;
                 }
 
-                StreamReader r = new StreamReader(file, Encoding.GetEncoding("GB2312"));
+                Encoding 编码 = Encoding.GetEncoding(new IdentifyEncoding().GetEncodingName(new FileInfo(file)));
+                StreamReader r = new StreamReader(file, 编码);
                 string before = r.ReadToEnd();
                 string after = 更新内容引用链接地址(before, 旧地址, 新地址, 是否为网页);
                 r.Close();
 
                 if (before != after)
                 {
-                    StreamWriter w = new StreamWriter(file, false, Encoding.GetEncoding("GB2312"));
+                    StreamWriter w = new StreamWriter(file, false, 编码);
                     w.Write(after);
                     w.Close();
                     ++n;
@@ -555,7 +555,7 @@ namespace 本地静态网站图片调整
         /// <returns>文件的内容。</returns>
         public static string 读取文件内容(string 路径, Encoding 编码格式)
         {
-            FileStream fs = new FileStream(路径, FileMode.Open);
+            FileStream fs = new FileStream(路径, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(fs, 编码格式);
             string html内容 = sr.ReadToEnd();
             sr.Close();
@@ -984,7 +984,7 @@ namespace 本地静态网站图片调整
                 {
                     foreach (Match mc in Url匹配表达式.Matches(m.Groups["code"].Value))
                     {
-                        dictionary.Add(mc.Index + m.Groups["code"].Index, mc.Value);
+                        dictionary[mc.Index + m.Groups["code"].Index] = mc.Value;
                     }
                 }
             }
@@ -1461,6 +1461,7 @@ namespace 本地静态网站图片调整
                     if (!passHost.IsNullOrEmpty() && !屏蔽主机列表.Contains(passHost))
                         屏蔽主机列表.Add(passHost);
                 }
+                r.Close();
             });
         }
 
@@ -1555,19 +1556,25 @@ namespace 本地静态网站图片调整
 
             string 下载文件路径 = 生成下载文件存放路径(存放目录, Uri, wResp.ContentType);
             FileStream fs = new FileStream(下载文件路径, FileMode.Create, FileAccess.Write);
-            byte[] 数据;
-            if (wResp.ContentLength >= 0)
-                数据 = br.ReadBytes((int)wResp.ContentLength);
-            else
+            try
             {
-                MemoryStream ms = new MemoryStream();
-                S.CopyTo(ms);
-                数据 = ms.ToArray();
+                byte[] 数据;
+                if (wResp.ContentLength >= 0)
+                    数据 = br.ReadBytes((int)wResp.ContentLength);
+                else
+                {
+                    MemoryStream ms = new MemoryStream();
+                    S.CopyTo(ms);
+                    数据 = ms.ToArray();
+                }
+                fs.Write(数据, 0, 数据.Length);
             }
-            fs.Write(数据, 0, 数据.Length);
-            fs.Close();
-            br.Close();
-            S.Close();
+            finally
+            {
+                fs.Close();
+                br.Close();
+                S.Close();
+            }
 
             return 下载文件路径;
         }
@@ -1706,7 +1713,7 @@ namespace 本地静态网站图片调整
             扩展名类型对照表.Add("pmr", "application/x-perfmon");
             扩展名类型对照表.Add("pmw", "application/x-perfmon");
             扩展名类型对照表.Add("pnm", "image/x-portable-anymap");
-            扩展名类型对照表.Add("pot,", "application/vnd.ms-powerpoint");
+            扩展名类型对照表.Add("pot", "application/vnd.ms-powerpoint");
             扩展名类型对照表.Add("ppm", "image/x-portable-pixmap");
             扩展名类型对照表.Add("pps", "application/vnd.ms-powerpoint");
             扩展名类型对照表.Add("ppt", "application/vnd.ms-powerpoint");

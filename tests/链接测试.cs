@@ -18,9 +18,11 @@ namespace 本地静态网站图片调整.Tests
             var 页面 = 测试辅助.写入(目录, "首页.html", "<style>body{background:url(old.jpg)}</style><img src=\"old.jpg\" alt=\"旧图\"><img src=\"bold.jpg\">");
             var 样式 = 测试辅助.写入(目录, "a.css", "p{background:url(old.jpg)} i{background:url(bold.jpg)}");
             测试辅助.写入(目录, "其他.txt", "old.jpg");
+            var UTF8页 = 测试辅助.写入(目录, "u.html", "<p>中文说明</p><img src=\"old.jpg\">", "UTF-8");
 
-            Assert.Equal(2, Center.更新文件内引用链接地址(目录, "old.jpg", "新图.jpg"));
+            Assert.Equal(3, Center.更新文件内引用链接地址(目录, "old.jpg", "新图.jpg"));
             Assert.Equal("<style>body{background:url(新图.jpg)}</style><img src=\"新图.jpg\" alt=\"旧图\"><img src=\"bold.jpg\">", 测试辅助.读出(页面));
+            Assert.Equal("<p>中文说明</p><img src=\"新图.jpg\">", File.ReadAllText(UTF8页, System.Text.Encoding.UTF8));
             Assert.Equal("p{background:url(新图.jpg)} i{background:url(bold.jpg)}", 测试辅助.读出(样式));
             Assert.Equal(0, Center.更新文件内引用链接地址(目录, "old.jpg", "新图.jpg"));
         }
@@ -84,6 +86,7 @@ namespace 本地静态网站图片调整.Tests
             var 字典 = Center.获取内容Url索引字典(内容, true);
             Assert.Equal(new[] { "http://a.example.com/1.gif", "http://b.example.com/2.swf" }, 字典.Values);
             Assert.All(字典, f => Assert.Equal(f.Value, 内容.Substring(f.Key, f.Value.Length)));
+            Assert.Equal(new[] { "http://a.example.com/3.gif" }, Center.获取内容Url索引字典("<script>document.write('<img src=\"http://a.example.com/3.gif\">');</script>", true).Values);
             Assert.Equal(new[] { "http://a.example.com/1.gif\"><embed" }, Center.获取内容Url索引字典("x http://a.example.com/1.gif\"><embed", false).Values.Select(f => f + "\"><embed"));
         }
 
