@@ -23,14 +23,6 @@ namespace Core.Expand
         {
             return new Switch<T, R>(对象).CaseReturn(条件, 返回值);
         }
-
-        /// <summary>
-        /// 对象等于指定值时返回指定的值。
-        /// </summary>
-        public Switch<T, R> CaseReturn<R>(T 值, R 返回值)
-        {
-            return new Switch<T, R>(对象).CaseReturn(值, 返回值);
-        }
     }
 
     /// <summary>
