@@ -130,7 +130,7 @@ namespace 本地静态网站图片调整
         static Center()
         {
             // 初始化只读静态字段。
-            临时文件目录 = Path.Combine(Path.GetTempPath(), Application.ProductName + Application.ProductVersion + "\\"); ;
+            临时文件目录 = Path.Combine(Path.GetTempPath(), Application.ProductName + Application.ProductVersion + "\\");
             文件备份目录 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), Application.ProductName + "\\");
             静态网页文件格式扩展名列表 = new string[] { "htm", "html", };
             动态网页文件格式扩展名列表 = new string[] { "asp", "aspx", "ascx", "ashx", "php", "jsp", "shtm", "shtml", "php3", "mspx", "cgi", };
@@ -324,8 +324,7 @@ namespace 本地静态网站图片调整
         /// <param name="映射列表文件路径">文件映射列表文件的完整路径。</param>
         public static void 存储文件映射列表(List<ResourcesFile> 文件映射列表, string 映射列表文件路径)
         {
-            var ff = 映射列表文件路径.AsPathString().FileExists ? 读取文件索引(映射列表文件路径) : new ResourcesFileIndex();
-            var files = ff;
+            var files = 映射列表文件路径.AsPathString().FileExists ? 读取文件索引(映射列表文件路径) : new ResourcesFileIndex();
             files.ResourcesFileList = 文件映射列表;
             存储文件索引(files, 映射列表文件路径);
         }
@@ -1360,7 +1359,7 @@ namespace 本地静态网站图片调整
         private static bool 判断网址是否处于屏蔽列表中(Uri uri)
         {
             var r = new Regex(@"^(.+?\.)?([^\.\r\n]+?)\.(com|net|biz|name|org|gov|edu|cn|tw|hk|us|uk|com.cn|net.cn|org.cn|gov.cn|edu.cn)\s*$", RegexOptions.IgnoreCase);
-            return 屏蔽主机列表.Any(f => uri.Host.ToLower().ToLower() == f.ToLower() || r.Replace(uri.Host.ToLower(), "$2.$3") == f.ToLower());
+            return 屏蔽主机列表.Any(f => uri.Host.ToLower() == f.ToLower() || r.Replace(uri.Host.ToLower(), "$2.$3") == f.ToLower());
         }
 
         internal static List<UrlInfo> 获取超链接列表(string 目录路径)
@@ -1393,8 +1392,7 @@ namespace 本地静态网站图片调整
 
         internal static void 存储首页信息(string 映射文件路径, string 首页网址)
         {
-            var ff = 映射文件路径.AsPathString().FileExists ? 读取文件索引(映射文件路径) : new ResourcesFileIndex();
-            var files = ff;
+            var files = 映射文件路径.AsPathString().FileExists ? 读取文件索引(映射文件路径) : new ResourcesFileIndex();
             files.Homepage = 首页网址;
             存储文件索引(files, 映射文件路径);
         }
@@ -1481,8 +1479,7 @@ namespace 本地静态网站图片调整
             List<Match> ret = new List<Match>();
             foreach (var f in 网页文件列表)
             {
-                string asp = 读取文件内容(f);
-                asp.AsHtmlString().GetLinks().ForEach(d =>
+                读取文件内容(f).AsHtmlString().GetLinks().ForEach(d =>
                 {
                     if (d.Groups[1].Value.ToLower().StartsWith("mailto:"))
                         ret.Add(d);
