@@ -696,16 +696,16 @@ namespace 本地静态网站图片调整
         internal static int 更新文件转向链接(List<FileInfo> 保留列表, Dictionary<FileInfo, FileInfo> 转向字典)
         {
             int n = 0;// 修改的文件数量。
-            string s主, s;
+            string readAll, s;
             foreach (FileInfo file in 保留列表)
             {
-                s主 = 读取文件内容(file.FullName);
-                s = s主;
+                readAll = 读取文件内容(file.FullName);
+                s = readAll;
 
-                foreach (FileInfo FitemS in 转向字典.Keys.OrderByDescending(q => q.Length))
-                    s = 更新内容引用链接地址(s, FitemS.Name, 转向字典[FitemS].Name, 检验文件格式(file.Name) == 文件格式.静态网页);
+                foreach (FileInfo 旧文件 in 转向字典.Keys.OrderByDescending(q => q.Length))
+                    s = 更新内容引用链接地址(s, 旧文件.Name, 转向字典[旧文件].Name, 检验文件格式(file.Name) == 文件格式.静态网页);
 
-                if (s != s主)
+                if (s != readAll)
                 {
                     写入文件内容(s, file.FullName);
                     ++n;
@@ -724,13 +724,13 @@ namespace 本地静态网站图片调整
         /// <returns></returns>
         public static string 去除首尾空白及占位符(this string s)
         {
-            string buw = s.Trim();
-            if (buw.StartsWith("&nbsp;"))
-                buw = buw.Substring("&nbsp;".Length);
-            if (buw.EndsWith("&nbsp;"))
-                buw = buw.Substring(0, buw.Length - "&nbsp;".Length);
+            string 结果 = s.Trim();
+            if (结果.StartsWith("&nbsp;"))
+                结果 = 结果.Substring("&nbsp;".Length);
+            if (结果.EndsWith("&nbsp;"))
+                结果 = 结果.Substring(0, 结果.Length - "&nbsp;".Length);
 
-            return buw != s.Trim() ? buw.去除首尾空白及占位符() : buw;
+            return 结果 != s.Trim() ? 结果.去除首尾空白及占位符() : 结果;
         }
 
         /// <summary>
@@ -811,14 +811,14 @@ namespace 本地静态网站图片调整
         /// <returns>替换后的内容。</returns>
         public static string 替换内容(string 内容, Dictionary<Match, string> 替换字典)
         {
-            string buw = 内容;
+            string 结果 = 内容;
             int offsetDelta = 0;
 
             foreach (Match item in 替换字典.Keys)
                 if (!替换字典[item].IsNullOrEmpty())
-                    替换内容片段(ref buw, item.Groups[1].Value, 替换字典[item].Trim(), item.Groups[1].Index, ref offsetDelta);
+                    替换内容片段(ref 结果, item.Groups[1].Value, 替换字典[item].Trim(), item.Groups[1].Index, ref offsetDelta);
 
-            return buw;
+            return 结果;
         }
 
         /// <summary>
@@ -1083,15 +1083,15 @@ namespace 本地静态网站图片调整
         /// <returns>图片的网址。</returns>
         public static string 上传图片并获取网址(string 图片文件完整路径)
         {
-            byte[] root;
+            byte[] 文件数据;
             FileStream fs = new FileStream(图片文件完整路径, FileMode.Open, FileAccess.Read, FileShare.Read);
 
             string contentType = "application/octet-stream";
 
-            root = new byte[fs.Length];
+            文件数据 = new byte[fs.Length];
             BinaryReader r = new BinaryReader(fs);
             for (long i = 0; i < fs.Length; i++)
-                root[i] = r.ReadByte();
+                文件数据[i] = r.ReadByte();
             r.Close();
             fs.Close();
 
@@ -1106,16 +1106,16 @@ namespace 本地静态网站图片调整
             qs.Add(cb.CreateFieldData("domain_lang", "en"));
             qs.Add(cb.CreateFieldData("upk", 上传页HTML内容.RegexMatch(@"<input.+?name.+?upk.+?value=[""'](.+?)[""']", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups[1].Value.Trace()));
             qs.Add(cb.CreateFieldData("UPLOAD_IDENTIFIER", 上传页HTML内容.RegexMatch(@"<input.+?id.+?uid.+?value=[""'](.+?)[""']", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups[1].Value.Trace()));
-            qs.Add(cb.CreateFieldData("the_file", 图片文件完整路径, contentType, root));
+            qs.Add(cb.CreateFieldData("the_file", 图片文件完整路径, contentType, 文件数据));
 
             byte[] requestBody = cb.JoinBytes(qs);
 
-            byte[] root1;
+            byte[] 响应数据;
 
             cb.UploadData(上传页HTML内容.RegexMatch(@"<form[^>]+?action=[""']([^>]*?)[""'][^>]+?uploadForm[^>]+?>", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups[1].Value.Trace()
-                    , requestBody, out root1);
+                    , requestBody, out 响应数据);
 
-            string page = UTF8Encoding.UTF8.GetString(root1);
+            string page = UTF8Encoding.UTF8.GetString(响应数据);
 
             string imagePageUrl = page.RegexMatch(@"<a.+?href=.+?(http:.+?)""", RegexOptions.IgnoreCase).Groups[1].Value.Trace();
             return 从页面中获取图像网址(new WebClient().DownloadString(imagePageUrl));
