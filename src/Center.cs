@@ -927,16 +927,16 @@ namespace 本地静态网站图片调整
         /// <summary>
         /// 检测是否为屏蔽网址。
         /// </summary>
-        /// <param name="t"></param>
+        /// <param name="网址"></param>
         /// <returns></returns>
-        public static bool 检测是否为屏蔽网址(string t)
+        public static bool 检测是否为屏蔽网址(string 网址)
         {
             try
             {
-                Uri uri = new Uri(t);
+                Uri uri = new Uri(网址);
                 if (uri.Host.ToLower().In("www.w3c.org", "www.popub.net", "api.51ditu.com"))
                     return true;
-                if (t.Trim().ToLower().In((a, b) => a.StartsWith(b.ToLower()),
+                if (网址.Trim().ToLower().In((a, b) => a.StartsWith(b.ToLower()),
                     "http://schemas.microsoft.com/intellisense/ie5",
                     "http://www.macromedia.com/go/getflashplayer",
                     "http://go.microsoft.com/fwlink/?linkid=",
@@ -1152,13 +1152,13 @@ namespace 本地静态网站图片调整
         /// <summary>
         /// 检验网页性质。
         /// </summary>
-        /// <param name="p"></param>
+        /// <param name="文件路径"></param>
         /// <returns></returns>
-        internal static 网页内容性质 检验网页性质(string p)
+        internal static 网页内容性质 检验网页性质(string 文件路径)
         {
-            if (Center.检验文件格式(p) == 文件格式.动态网页)
+            if (Center.检验文件格式(文件路径) == 文件格式.动态网页)
                 return 网页内容性质.动态页;
-            string html = 读取文件内容(p);
+            string html = 读取文件内容(文件路径);
             string title = html.AsHtmlString().GetTitle();
             if (title == "无法找到该页")
                 return 网页内容性质.无效页;
@@ -1304,11 +1304,11 @@ namespace 本地静态网站图片调整
         /// <summary>
         /// 判断网址是否允许克隆
         /// </summary>
-        /// <param name="p">网址。</param>
+        /// <param name="网址">网址。</param>
         /// <returns></returns>
-        internal static string 判断网址是否允许克隆(string p)
+        internal static string 判断网址是否允许克隆(string 网址)
         {
-            return 判断网址是否允许克隆(new Uri(p));
+            return 判断网址是否允许克隆(new Uri(网址));
         }
         /// <summary>
         /// 判断网址是否允许克隆
