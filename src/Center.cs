@@ -371,17 +371,12 @@ namespace 本地静态网站图片调整
                     default: continue;
                 }
 
-                Encoding 编码 = Encoding.GetEncoding(new IdentifyEncoding().GetEncodingName(new FileInfo(file)));
-                StreamReader r = new StreamReader(file, 编码);
-                string before = r.ReadToEnd();
+                string before = 读取文件内容(file);
                 string after = 更新内容引用链接地址(before, 旧地址, 新地址, 是否为网页);
-                r.Close();
 
                 if (before != after)
                 {
-                    StreamWriter w = new StreamWriter(file, false, 编码);
-                    w.Write(after);
-                    w.Close();
+                    写入文件内容(after, file);
                     ++n;
                 }
             }
